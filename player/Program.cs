@@ -13,10 +13,7 @@ public static class Program
 
 	public static int Main()
 	{
-		Application.identifier = Environment.GetEnvironmentVariable("BUNDLE_IDENTIFIER") ?? "com.example.loopdrive";
-		Scenes.Register();
-		SceneManager.LoadSceneAsync("Loading");
-		Wait(3 * Frame);
+		Start();
 		PrintScreen();
 		string line;
 		while (!Engine.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
@@ -28,13 +25,22 @@ public static class Program
 		return 0;
 	}
 
+	// Registers the scenes and loads Loading, whose LoadingController loads the game scene.
+	public static void Start()
+	{
+		Application.identifier = Environment.GetEnvironmentVariable("BUNDLE_IDENTIFIER") ?? "com.example.loopdrive";
+		Scenes.Register();
+		SceneManager.LoadSceneAsync("Loading");
+		Wait(3 * Frame);
+	}
+
 	public static void Wait(float seconds)
 	{
 		for (int i = 0; i < Math.Round(seconds / Frame) && !Engine.quit; i++)
 			Engine.Step(Frame);
 	}
 
-	static void Run(string line)
+	public static void Run(string line)
 	{
 		var words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)

@@ -96,7 +96,7 @@ public class BRATALORGamesInit : MonoBehaviour
 		for (iselect = 0; iselect < _AdDataArray.Ads.Count; iselect++)
 		{
 			rand -= _AdDataArray.Ads[iselect].width;
-			if (rand <= 0)
+			if (rand < 0)
 			{
 				break;
 			}
