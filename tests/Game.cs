@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -18,7 +19,9 @@ static class Game
 	public static string Log => output.ToString();
 	public static string DataPath => Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
 
-	static Game() => HttpClient.DefaultProxy = new WebProxy();
+	// No test reaches a proxy of the machine's; the CDN tests point it at their own server.
+	[ModuleInitializer]
+	internal static void DirectConnections() => HttpClient.DefaultProxy = new WebProxy();
 
 	// A new user gets a fresh data folder; otherwise the player restarts on the saved progress.
 	public static void Start(bool newUser = true)
