@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public override string ToString() => $"({x:0.0}, {y:0.0})";
 	}
 
 	public struct Vector3
@@ -20,7 +19,7 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
-		public static Vector3 one => new Vector3(1, 1, 1);
+		internal static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		internal static Vector3 right => new Vector3(1, 0, 0);
@@ -149,7 +148,7 @@ namespace UnityEngine
 			value?.children.Add(this);
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		internal Vector3 TransformPoint(Vector3 p)
 		{
 			var q = localRotation * Vector3.Scale(localScale, p) + localPosition;
 			return _parent ? _parent.TransformPoint(q) : q;
