@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	public const float Frame = 1f / 60;
+	const float Frame = 1f / 60;
 
 	public static int Main()
 	{
