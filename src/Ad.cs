@@ -110,6 +110,8 @@ public class Ad : MonoBehaviour
 			yield break;
 		WWW _www = new WWW("http://cdn.example/Tuijian%2Ftupian%2F" + getImageName(data));
 		yield return _www;
+		if (!string.IsNullOrEmpty(_www.error))
+			yield break;
 		var texture = _www.texture;
 		var pngData = texture.EncodeToPNG();
 		File.WriteAllBytes(localPath, pngData);

@@ -97,6 +97,7 @@ public class AudioManager : MonoBehaviour {
 			source.clip = clip; //add sound clip for audiosource
 			source.loop = true;
 			source.Play (); //play clip
+			StopMusic (clip);
 			musics.Add (clip, sound);
 		}
 	}

@@ -45,6 +45,15 @@ public class CrossPromotionTests : IDisposable
 		HttpClient.DefaultProxy = new WebProxy();
 	}
 
+	// A copy of the CDN in the user's data folder that serves this list and no image.
+	static string CdnWithList(string list)
+	{
+		var peizhi = Directory.CreateDirectory(Path.Combine(Game.DataPath, "cdn", "Tuijian", "peizhi")).FullName;
+		File.WriteAllText(Path.Combine(peizhi, "recommd_Android.json"), list);
+		File.Copy(Path.Combine(Cdn, "serve.py"), Path.Combine(Game.DataPath, "cdn", "serve.py"), true);
+		return Path.Combine(Game.DataPath, "cdn");
+	}
+
 	static string[] Opened() => Regex.Matches(Game.Log, @"^open market://details\?id=com\.example\.(\w+)", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToArray();
 
 	[Fact]
@@ -53,8 +62,16 @@ public class CrossPromotionTests : IDisposable
 		Game.Start();
 		Game.Do("wait 2", "click Ad");
 		Assert.Empty(Opened());
+		// An image that fails to download is neither cached nor shown; the next start fetches it.
+		Serve(CdnWithList(File.ReadAllText(Path.Combine(Cdn, "Tuijian", "peizhi", "recommd_Android.json"))));
+		Game.Start(false);
+		Game.Do("wait 2", "click Ad");
+		Assert.Empty(Opened());
+		Assert.Empty(Directory.GetFiles(Path.Combine(Game.DataPath, "ImageCache")));
+		Dispose();
+		requests.Clear();
 		Serve(Cdn);
-		Game.Start();
+		Game.Start(false);
 		Game.Do("wait 2", "click Ad");
 		var cached = Directory.GetFiles(Path.Combine(Game.DataPath, "ImageCache")).Select(Path.GetFileName).ToArray();
 		var game = Assert.Single(Opened());
@@ -87,10 +104,7 @@ public class CrossPromotionTests : IDisposable
 		Game.Start();
 		Game.Do("wait 2");
 		Dispose();
-		var broken = Directory.CreateDirectory(Path.Combine(Game.DataPath, "cdn", "Tuijian", "peizhi")).FullName;
-		File.WriteAllText(Path.Combine(broken, "recommd_Android.json"), "{ not json");
-		File.Copy(Path.Combine(Cdn, "serve.py"), Path.Combine(Game.DataPath, "cdn", "serve.py"));
-		Serve(Path.Combine(Game.DataPath, "cdn"));
+		Serve(CdnWithList("{ not json"));
 		Game.Start(false);
 		Game.Do("wait 2");
 		Assert.Contains(requests, r => r.Contains("recommd_Android.json"));

@@ -83,6 +83,9 @@ public class MenuTests
 		Game.Do("click Music");
 		Assert.Equal(("MusicOn", 1), (Game.Get<Image>("Music").sprite.name, MusicPlaying));
 		Assert.True(Game.Save.MusicValume);
+		AudioManager.PlayMusic(ResourceManager._ResourceManager.backgroundClip);
+		Game.Do("wait 0.1");
+		Assert.Equal(1, MusicPlaying);
 	}
 
 	[Fact]
