@@ -113,7 +113,7 @@ public class BRATALORGamesInit : MonoBehaviour
 		{
 			try
 			{
-				_AdDataArray = (JsonUtility.FromJson<AdDataArray>(result));
+				_AdDataArray = JsonUtility.FromJson<AdDataArray>(result);
 
 				var _self = _AdDataArray.Ads.Find(e => e.gameKey == _GAMEKEY);
 				_AdDataArray.Ads.Remove(_self);
@@ -124,7 +124,7 @@ public class BRATALORGamesInit : MonoBehaviour
 			}catch (Exception)
 			{
 				result = PlayerPrefs.GetString(ObdaVioAd_File);
-				_AdDataArray = (JsonUtility.FromJson<AdDataArray>(result));
+				_AdDataArray = JsonUtility.FromJson<AdDataArray>(result);
 			}
 
 			if (OnLoadJsonComplete != null)

@@ -81,9 +81,9 @@ public class DispatchSystem : MonoBehaviour {
 		// Even counts get a forward AI and odd counts a reverse one, so the first AI car spawned
 		// is a reverse one.
 		if (circleCarCount % 2 == 0) {
-			AIController _AI = cob.AddComponent<AIController> ();
+			cob.AddComponent<AIController> ();
 		} else {
-			ReverseAIController _AI = cob.AddComponent<ReverseAIController> ();
+			cob.AddComponent<ReverseAIController> ();
 		}
 
 		cob.transform.parent = transform;
@@ -98,7 +98,7 @@ public class DispatchSystem : MonoBehaviour {
 		int index = UnityEngine.Random.Range (1, carsObject.Count );
 
 		GameObject cob = Instantiate(carsObject[index].gameObject,aiPointTransform.position,aiPointTransform.localRotation) as GameObject;
-		LineAIController _AI = cob.AddComponent<LineAIController> ();
+		cob.AddComponent<LineAIController> ();
 
 		cob.transform.parent = transform;
 		cob.transform.localScale = new Vector3 (carScale, carScale, carScale);
@@ -108,7 +108,7 @@ public class DispatchSystem : MonoBehaviour {
 		int index = UnityEngine.Random.Range (0, pedestriansObject.Length );
 		
 		GameObject cob = Instantiate(pedestriansObject[index],aiPointTransform.position,aiPointTransform.localRotation) as GameObject;
-		PedestrianController _AI = cob.AddComponent<PedestrianController> ();
+		cob.AddComponent<PedestrianController> ();
 
 		cob.transform.parent = transform;
 		cob.transform.localScale = new Vector3 (roleScale, roleScale, roleScale);

@@ -42,7 +42,7 @@ public class UserController : MonoBehaviour {
                 _MoveController.Speed += Time.deltaTime * _CarInfo.Accelerator;
                 break;
             case MoveState.Run:
-                _MoveController.Speed += (_CarInfo.SpeedNormal - _MoveController.Speed) * Time.deltaTime / (0.5f);
+                _MoveController.Speed += (_CarInfo.SpeedNormal - _MoveController.Speed) * Time.deltaTime / 0.5f;
                 break;
             case MoveState.Brakes:
                 _MoveController.Speed -= Time.deltaTime * _CarInfo.Brakes;

@@ -36,7 +36,7 @@ public class Choose3DPageController : MonoBehaviour {
 			// Eases each car toward x = (current - i) * 30, so with current 2, car 0 heads to 60
 			// and the chosen car to 0. Each frame closes deltaTime/0.2 of the gap, about 8% at 60
 			// fps.
-			cars[i].transform.position += (new Vector3((float)(current-i)*30,0,0) - cars [i].transform.position) *Time.deltaTime/0.2f;
+			cars[i].transform.position += (new Vector3((current-i)*30,0,0) - cars [i].transform.position) *Time.deltaTime/0.2f;
 			if (current == i) {
 				cars [i].transform.localScale += (new Vector3 (5f, 5f, 5f) - cars [i].transform.localScale) * Time.deltaTime / 0.2f;
 			} else {
