@@ -60,8 +60,8 @@ public class Choose3DPageController : MonoBehaviour {
 			// the flag keeps re-entry from adding a second ViewController.
 			cars = cars.OrderBy (e => e.Type).ToList ();
 			for (int i = 0; i < cars.Count; i++) {
-				ViewController spinEffect = cars [i].gameObject.AddComponent<ViewController> ();
-				spinEffect._material = _material;
+				ViewController viewController = cars [i].gameObject.AddComponent<ViewController> ();
+				viewController._material = _material;
 			}
 		}
 		// CurrentCarIndex must lie within the car list.
